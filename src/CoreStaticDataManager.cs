@@ -13,6 +13,9 @@ public class CoreStaticDataManager
     public CoreStaticDataManager()
     {
         JF_Init();
+        m_arrWeaponInfo = InitStaticWeaponInfo();
+        m_arrBulletInfo = InitStaticBulletInfo();
+        m_arrMonsterInfo = InitStaticMonsterInfo();
     }
     /// <summary>
     /// Each table loads on its own. A failure in one table only leaves null slots in that table's
