@@ -217,14 +217,14 @@ public class JF_MonsterCtrl : MonoBehaviour
         {
             if (m_trsSelf.position.z > m_dwPauseZValue)      // 到达停顿位置前继续前进
             {
-                m_trsSelf.Translate(m_veEnemyMoveDir * Time.deltaTime * JF_GameData.ENEMYMOVE_SPEED);
+                m_trsSelf.Translate(m_veEnemyMoveDir * Time.deltaTime * JF_GameData.ENEMYMOVE_SPEED, Space.World);
             }
         }
         else
         {
             if (!m_bIsPauseMove && !m_cMonsterInfo.m_bIsBoss)               // 如果是boss 要单独对它的位置进行位移
             {
-                m_trsSelf.Translate(m_veEnemyMoveDir * Time.deltaTime * JF_GameData.ENEMYMOVE_SPEED);
+                m_trsSelf.Translate(m_veEnemyMoveDir * Time.deltaTime * JF_GameData.ENEMYMOVE_SPEED, Space.World);
             }
             else
             {
