@@ -57,7 +57,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material sharedMaterial;
         [NonSerialized] Material m_matInstance;
 
@@ -102,7 +101,6 @@ namespace UnityEngine
 
     public sealed class TextMesh : Component
     {
-        public string text = "";
         public Color color = Color.white;
     }
 

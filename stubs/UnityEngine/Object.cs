@@ -32,7 +32,6 @@ namespace UnityEngine
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original); }
-        public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t)
@@ -214,7 +213,6 @@ namespace UnityEngine
                 }
             }
         }
-        public bool isActiveAndEnabled { get { return m_bEnabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -245,8 +243,6 @@ namespace UnityEngine
             if (Engine.Advance(c)) Engine.s_lstCoroutines.Add(c);
             return c;
         }
-
-        public void StopAllCoroutines() { Engine.s_lstCoroutines.RemoveAll(c => c.m_cOwner == this); }
     }
 
     public class YieldInstruction { }

@@ -29,7 +29,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public float distance;
         public Collider collider;
         public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
@@ -43,8 +42,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public ContactPoint[] contacts;
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     // Unity's built-in layers by name; any other name gets the next free user layer (8 and up) and keeps it.
@@ -104,7 +101,6 @@ namespace UnityEngine
                     best = t;
                     hitInfo.collider = box;
                     hitInfo.point = start + d * t;
-                    hitInfo.distance = d.magnitude * t;
                 }
             }
             return hitInfo.collider != null;

@@ -70,12 +70,6 @@ namespace UnityEngine
             return s_dicPrefs.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
         }
         public static void SetInt(string key, int value) { s_dicPrefs[key] = value; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue)
-        {
-            object v;
-            return s_dicPrefs.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
-        }
         public static void SetFloat(string key, float value) { s_dicPrefs[key] = value; }
         public static void DeleteAll() { s_dicPrefs.Clear(); }
     }

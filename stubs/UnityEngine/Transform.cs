@@ -15,11 +15,7 @@ namespace UnityEngine
         internal readonly List<Transform> m_lstChildren = new List<Transform>();
 
         #region hierarchy
-        public Transform parent
-        {
-            get { return m_parent; }
-            set { SetParent(value); }
-        }
+        public Transform parent { get { return m_parent; } }
         public int childCount { get { return m_lstChildren.Count; } }
         public Transform GetChild(int index) { return m_lstChildren[index]; }
 
@@ -105,7 +101,6 @@ namespace UnityEngine
         public Vector3 localEulerAngles { get { return m_qLocalRotation.eulerAngles; } set { m_qLocalRotation = Quaternion.Euler(value); } }
 
         public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 p)
