@@ -52,8 +52,9 @@ public class JF_GameCtrl : MonoBehaviour
 
     #region 关卡开始
     /// <summary>
-    /// Starts level SELECT_LEVEL: puts away the last round, resets score, HP, drop counters and the
-    /// bullet, lays out the terrain, starts the BGM loop and spawns wave 0.
+    /// Starts level SELECT_LEVEL: puts away the last round (craft, radar dots, boss bar), resets
+    /// score, HP, drop counters and the bullet, lays out the terrain, starts the BGM loop and spawns
+    /// wave 0.
     /// </summary>
     public void Init()
     {
@@ -65,6 +66,7 @@ public class JF_GameCtrl : MonoBehaviour
         {
             m_cRadarCtrl.DeleteRadar(trsMonster);
         }
+        m_cGameUICtrl.m_objBossHp.SetActive(false);
 
         m_wScore = 0;
         m_dwPlayerHp = m_dwPlayerHpMax;
