@@ -54,7 +54,7 @@ namespace UnityEngine
             Resources.s_dicLoaded.Clear();
             PlayerPrefs.DeleteAll();
             Input.s_dicHeld.Clear();
-            Input.s_dicLastHeld.Clear();
+            Input.s_dicFrameHeld.Clear();
             Physics.s_setContacts.Clear();
             Time.Reset();
             Random.InitState(0);

@@ -36,8 +36,8 @@ namespace UnityEngine
     public static class Input
     {
         internal static readonly Dictionary<string, bool> s_dicHeld = new Dictionary<string, bool>();
-        internal static readonly Dictionary<string, bool> s_dicLastHeld = new Dictionary<string, bool>();
-        static readonly Dictionary<string, bool> s_dicFrameHeld = new Dictionary<string, bool>();
+        internal static readonly Dictionary<string, bool> s_dicFrameHeld = new Dictionary<string, bool>();
+        static readonly Dictionary<string, bool> s_dicLastHeld = new Dictionary<string, bool>();
 
         internal static void NextFrame()
         {
