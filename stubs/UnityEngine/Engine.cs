@@ -38,7 +38,10 @@ namespace UnityEngine
         /// <summary>Holds or lets go of a virtual button (as Input reads it from the next frame).</summary>
         public static void SetButton(string buttonName, bool pressed) { Input.s_dicHeld[buttonName] = pressed; }
 
-        /// <summary>Back to an empty engine: no objects, prefabs, scenes, preferences or input, time 0.</summary>
+        /// <summary>Reads the preferences from that file, and writes them there on each change from now on.</summary>
+        public static void KeepPreferences(string file) { PlayerPrefs.Load(file); }
+
+        /// <summary>Back to an empty engine: no objects, prefabs, scenes, preferences (nor their file) or input, time 0.</summary>
         public static void Reset()
         {
             foreach (GameObject go in Engine.s_lstObjects.ToArray()) Engine.DestroyTree(go);
@@ -52,7 +55,9 @@ namespace UnityEngine
             Engine.s_strActiveScene = "";
             Resources.s_dicPrefabs.Clear();
             Resources.s_dicLoaded.Clear();
+            PlayerPrefs.s_strFile = null;
             PlayerPrefs.DeleteAll();
+            AudioListener.volume = 1f;
             Input.s_dicHeld.Clear();
             Input.s_dicFrameHeld.Clear();
             Physics.s_setContacts.Clear();

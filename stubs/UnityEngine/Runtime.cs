@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's runtime services: Time, Input, PlayerPrefs (in memory), Debug,
+// Stand-in for the Unity engine's runtime services: Time, Input, PlayerPrefs (in memory or a file), Debug,
 // Application, Resources (registered prefabs, .txt and .wav files) and the assets they load.
 using System;
 using System.Collections.Generic;
@@ -58,9 +58,36 @@ namespace UnityEngine
         public static bool GetButtonUp(string buttonName) { return !Held(s_dicFrameHeld, buttonName) && Held(s_dicLastHeld, buttonName); }
     }
 
+    // In memory; once the host names a file (EngineHost.KeepPreferences), also in that plain file,
+    // one "key<TAB>int|float<TAB>value" a line, read then and written on each change.
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> s_dicPrefs = new Dictionary<string, object>();
+        internal static string s_strFile;
+
+        internal static void Load(string file)
+        {
+            s_strFile = file;
+            if (!File.Exists(file)) return;
+            foreach (string line in File.ReadAllLines(file))
+            {
+                string[] parts = line.Split('\t');
+                if (parts[1] == "int") s_dicPrefs[parts[0]] = int.Parse(parts[2], CultureInfo.InvariantCulture);
+                else s_dicPrefs[parts[0]] = float.Parse(parts[2], CultureInfo.InvariantCulture);
+            }
+        }
+
+        static void Save()
+        {
+            if (s_strFile == null) return;
+            List<string> lines = new List<string>();
+            foreach (KeyValuePair<string, object> pair in s_dicPrefs)
+            {
+                string type = pair.Value is int ? "int" : "float";
+                lines.Add(pair.Key + "\t" + type + "\t" + ((IFormattable)pair.Value).ToString(null, CultureInfo.InvariantCulture));
+            }
+            File.WriteAllLines(s_strFile, lines);
+        }
 
         public static bool HasKey(string key) { return s_dicPrefs.ContainsKey(key); }
         public static int GetInt(string key) { return GetInt(key, 0); }
@@ -69,9 +96,9 @@ namespace UnityEngine
             object v;
             return s_dicPrefs.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
         }
-        public static void SetInt(string key, int value) { s_dicPrefs[key] = value; }
-        public static void SetFloat(string key, float value) { s_dicPrefs[key] = value; }
-        public static void DeleteAll() { s_dicPrefs.Clear(); }
+        public static void SetInt(string key, int value) { s_dicPrefs[key] = value; Save(); }
+        public static void SetFloat(string key, float value) { s_dicPrefs[key] = value; Save(); }
+        public static void DeleteAll() { s_dicPrefs.Clear(); Save(); }
     }
 
     public enum LogType { Error, Assert, Warning, Log, Exception }
