@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using _galraNor;
@@ -12,7 +13,8 @@ public static class Scenes
 {
     static Sprite[] s_arrNum;
 
-    /// <summary>Registers the scenes and the prefabs (Lobby_JF is also "Lobby", the only lobby).</summary>
+    /// <summary>Registers the scenes and the prefabs (Lobby_JF is also "Lobby", the only lobby; OutLow
+    /// is the sister game's level scene).</summary>
     public static void Register()
     {
         s_arrNum = new Sprite[10];
@@ -22,6 +24,7 @@ public static class Scenes
         EngineHost.RegisterScene("Lobby", BuildLobby);
         EngineHost.RegisterScene("ScenesLoading", BuildLoading);
         EngineHost.RegisterScene("JF_Game", BuildGame);
+        EngineHost.RegisterScene("OutLow", BuildOutLow);
     }
 
     #region building blocks
@@ -167,6 +170,59 @@ public static class Scenes
         gameCtrl.m_objMonsters = s_arrMonsters;
 
         Activate(rig, player, canvas, radar, game);
+    }
+
+    // The sister game's level scene: the level UI canvas with every child UISlcLevelCtrl finds by name,
+    // its sounds, the player and a monster list holding a few monsters.
+    static void BuildOutLow()
+    {
+        GameObject rig = CameraRig(Vector3.zero);
+        GameObject root = Root("UISelectLevel");
+        root.transform.position = new Vector3(0, 0, 3);
+        UISlcLevelCtrl ui = root.AddComponent<UISlcLevelCtrl>();
+        GameObject panel = Child("Panel", root);
+        Add<Image>("Crack", Child("BrokenScreen", panel));
+        GameObject account = Child("AccountScrn", panel);
+        Label("Defaut", account, "LOSE");
+        Label("Win", account, "WIN");
+        GameObject endScore = Child("ScoreParent", account);
+        GameObject score = Child("JiFens", Child("Integral", root));
+        for (int i = 0; i < 5; i++)
+        {
+            Add<Image>(i.ToString(), endScore).transform.localPosition = new Vector3(i * 0.2f, 0, 0);
+            Add<Image>(i.ToString(), score).transform.localPosition = new Vector3(i * 0.2f, 1, 0);
+        }
+        Add<Image>("Star", panel);
+        Label("NextLevelBtn", panel, "NEXT");
+        Label("QuitGameBtn", panel, "QUIT");
+        Label("AgainBtn", panel, "AGAIN");
+        Add<Image>("ShowLevel", panel);
+        ui.imgScores = s_arrNum;
+        ui._audioClip = new AudioClip[3];
+        string[] clips = { "sound_005", "sound_001", "win" };
+        for (int i = 0; i < 3; i++) ui._audioClip[i] = Resources.Load<AudioClip>("Holo_Sound/" + clips[i]);
+        ui.audioSource = root.AddComponent<AudioSource>();
+        // The music plays on awake; the [SerializeField] field is wired as the inspector does.
+        AudioSource music = Add<AudioSource>("Music", root);
+        music.clip = Resources.Load<AudioClip>("Holo_Sound/BGM");
+        music.loop = true;
+        music.Play();
+        typeof(UISlcLevelCtrl).GetField("m_audioBgMusic", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ui, music);
+
+        GameObject player = Root("Player");
+        ui.m_cPlayerCtrl = player.AddComponent<PlayerCtrl_OutLow>();
+        ui.m_cPlayerCtrl.m_audioWalk = player.AddComponent<AudioSource>();
+
+        GameObject monsters = Root("Monsters");
+        MonstersController list = monsters.AddComponent<MonstersController>();
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject monster = Child("Monster" + i, monsters);
+            monster.transform.position = new Vector3(i * 4 - 4, 0, 20);
+            list.m_listMonstersCtrl.Add(monster);
+        }
+
+        Activate(rig, root, player, monsters);
     }
     #endregion
 

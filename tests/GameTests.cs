@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -57,6 +58,7 @@ public class GameTests
     public void TheHeadTurnSteersTheCraftAndABackwardTurnLeavesItWhereItWas()
     {
         Transform player = Play.Level(0).m_trsPlayer;
+        Assert.StartsWith("Player (0.00, 99.00, 5.00)" + Environment.NewLine, Play.Show("Player"));
         float[,] turns = { { 10, 2.1f }, { -10, -2.1f }, { 45, 4.2f }, { -60, -4.2f }, { 10, 2.1f }, { 180, 2.1f }, { 91, 2.1f }, { 269, 2.1f } };
         for (int i = 0; i < turns.GetLength(0); i++)
         {
@@ -64,6 +66,8 @@ public class GameTests
             EngineHost.Step();
             Assert.Equal(new Vector3(turns[i, 1], 99, 5), player.position);
         }
+        // show gives where it is and, once banked, how it is turned.
+        Assert.Matches(@"^Player \(2\.10, 99\.00, 5\.00\) rot \(0\.00, [0-9.]+, 3[0-9.]+\)", Play.Show("Player"));
     }
 
     [Fact]

@@ -1,6 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -103,18 +106,38 @@ public class LobbyTests
     }
 
     [Fact]
-    public void ALevelButtonRecordsWhereThePointerWentDownAndWasDropped()
+    public void ALevelButtonLogsHowFarTheGazeMovedBetweenPointerDownAndDrop()
     {
         Play.Lobby(0, false);
         LobbyButton button = Play.Find<LobbyButton>("Level0");
-        Camera eye = Camera.main;
-        button.OnPointerDown(new PointerEventData { position = new Vector2(960, 540), enterEventCamera = eye });
-        button.OnDrop(new PointerEventData { position = new Vector2(1440, 540), enterEventCamera = eye });
+        Program.Command("down Level0", null);
+        Program.Command("yaw 10", null);
+        List<string> logs = Play.Logs(() => Program.Command("drop Level0", null));
 
         // The camera sits at the origin looking along +z; the lobby canvas stands 3 units ahead.
-        Assert.Equal(0f, button.m_StartDrag.x, 3);
-        Assert.Equal(3f, button.m_StartDrag.z, 3);
-        Assert.Equal(3f, button.m_EndDrag.z, 3);
-        Assert.Equal(3f * Mathf.Sin(30 * Mathf.Deg2Rad) / Mathf.Cos(30 * Mathf.Deg2Rad) * 16 / 9 / 2, button.m_EndDrag.x, 3);
+        Assert.Equal(new Vector3(0, 0, 3), button.m_StartDrag);
+        Assert.Equal(new Vector3(3 * (float)Math.Tan(10 * Mathf.Deg2Rad), 0, 3), button.m_EndDrag);
+        Assert.Equal("Log: " + Vector3.Distance(button.m_StartDrag, button.m_EndDrag), logs.Single());
+    }
+
+    [Fact]
+    public void ProgressIsKeptInThePreferencesFileFromOneStartToTheNext()
+    {
+        string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
+        try
+        {
+            GameData.m_bIsShowBeginBtn = false;
+            Program.Start("Lobby_JF", file);
+            PlayerPrefs.SetInt("JF_MaxLevel", 2);
+            Program.Start("Lobby_JF", file);
+            Assert.Contains("sprite=unlock", Play.Show("Level2"));
+            Program.Start();
+            Assert.Contains("sprite=lock", Play.Show("Level2"));
+            Assert.Equal("JF_MaxLevel\tint\t2", File.ReadAllText(file).Trim());
+        }
+        finally
+        {
+            File.Delete(file);
+        }
     }
 }

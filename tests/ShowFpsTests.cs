@@ -4,10 +4,10 @@ using Xunit;
 
 public class ShowFpsTests
 {
-    // Runs until the next reading and returns it (the text is blanked first).
-    static Text Reading(float frame)
+    // At that frame rate, runs until the next reading and returns it (the text is blanked first).
+    static Text Reading(int fps)
     {
-        Time.captureDeltaTime = frame;
+        Program.Command("fps " + fps, null);
         Text text = Play.Find<Text>("GameCanvas/FPSText");
         text.text = "";
         Assert.True(Play.Until(() => text.text != "", 1f));
@@ -18,7 +18,7 @@ public class ShowFpsTests
     public void TheGameShowsFiftyFpsInGreenEveryHalfSecond()
     {
         Play.Level(0);
-        Reading(0.02f);
+        Reading(50);
         Text text = Play.Find<Text>("GameCanvas/FPSText");
         text.text = "";
         Play.Wait(0.48f);
@@ -34,13 +34,14 @@ public class ShowFpsTests
         Play.Level(0);
         try
         {
-            Reading(0.02f);
-            Text text = Reading(0.1f);
+            Reading(50);
+            Text text = Reading(10);
             Assert.Equal("10", text.text);
             Assert.Equal(Color.yellow, text.color);
-            text = Reading(0.2f);
+            text = Reading(5);
             Assert.Equal("5", text.text);
             Assert.Equal(Color.red, text.color);
+            Assert.Contains("Text \"5\" color=RGBA(1.000, 0.000, 0.000, 1.000)", Play.Show("FPSText"));
         }
         finally
         {

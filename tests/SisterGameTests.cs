@@ -1,5 +1,6 @@
+using System;
+using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -8,45 +9,17 @@ using G = GameData_OutLow;
 
 public class SisterGameTests
 {
-    static GameObject Child(string path, GameObject parent)
-    {
-        foreach (string name in path.Split('/'))
-        {
-            Transform t = parent.transform.Find(name);
-            if (t == null) (t = new GameObject(name).transform).SetParent(parent.transform, false);
-            parent = t.gameObject;
-        }
-        return parent;
-    }
-
-    // The sister game's level UI, built inactive then activated as a scene load does.
+    // The example's sister-game scene; a saved volume is set before it loads again.
     static UISlcLevelCtrl Build(int volume = -1)
     {
-        Program.Start();
-        if (volume >= 0) PlayerPrefs.SetInt("AudioVolume", volume);
-        GameObject root = new GameObject("UISelectLevel");
-        root.SetActive(false);
-        UISlcLevelCtrl ui = root.AddComponent<UISlcLevelCtrl>();
-        foreach (string name in "BrokenScreen/Crack AccountScrn/Defaut AccountScrn/Win Star NextLevelBtn QuitGameBtn AgainBtn".Split(' ')) Child("Panel/" + name, root);
-        Child("Panel/ShowLevel", root).AddComponent<Image>();
-        for (int i = 0; i < 5; i++)
+        Program.Start("OutLow");
+        if (volume >= 0)
         {
-            Child("Panel/AccountScrn/ScoreParent/" + i, root).AddComponent<Image>();
-            Child("Integral/JiFens/" + i, root).AddComponent<Image>();
+            PlayerPrefs.SetInt("AudioVolume", volume);
+            SceneManager.LoadScene("OutLow");
+            Play.Wait(0.04f);
         }
-        ui.imgScores = Enumerable.Range(0, 10).Select(i => new Sprite("num" + i)).ToArray();
-        ui._audioClip = new[] { "sound_005", "sound_001", "win" }.Select(n => Resources.Load<AudioClip>("Holo_Sound/" + n)).ToArray();
-        ui.audioSource = root.AddComponent<AudioSource>();
-        ui.audioSource.volume = 0.5f;
-        AudioSource music = Child("Music", root).AddComponent<AudioSource>();
-        music.enabled = volume < 0;
-        typeof(UISlcLevelCtrl).GetField("m_audioBgMusic", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ui, music);
-        ui.m_cPlayerCtrl = new GameObject("Player").AddComponent<PlayerCtrl_OutLow>();
-        ui.m_cPlayerCtrl.m_audioWalk = ui.m_cPlayerCtrl.gameObject.AddComponent<AudioSource>();
-        new GameObject("Monsters").AddComponent<MonstersController>();
-        root.SetActive(true);
-        EngineHost.Step();
-        return ui;
+        return Play.Find<UISlcLevelCtrl>("UISelectLevel");
     }
 
     // A row of five digit images, "-" for a hidden one.
@@ -58,13 +31,6 @@ public class SisterGameTests
     }
 
     static bool Shown(string name) { return GameObject.Find("UISelectLevel/Panel/" + name) != null; }
-
-    static GameObject Monster()
-    {
-        GameObject monster = new GameObject("Monster");
-        MonstersController.Instance.m_listMonstersCtrl.Add(monster);
-        return monster;
-    }
 
     [Fact]
     public void TheScoreShowsFromItsFirstNonZeroDigitAndStopsAt99999()
@@ -97,7 +63,7 @@ public class SisterGameTests
     public void RetryingWithHpLeftResetsTheLevelAndRestoresThePlayer()
     {
         UISlcLevelCtrl ui = Build();
-        GameObject monster = Monster();
+        GameObject monster = GameObject.Find("Monsters/Monster0");
         AudioSource walk = ui.m_cPlayerCtrl.m_audioWalk;
         walk.clip = ui._audioClip[2];
         walk.Play();
@@ -133,7 +99,7 @@ public class SisterGameTests
     public void RetryingAtZeroHpOnlyPauses()
     {
         UISlcLevelCtrl ui = Build();
-        GameObject monster = Monster();
+        GameObject monster = GameObject.Find("Monsters/Monster0");
         G.CurGameLevel = 4;
         G.m_dwPlayerHP = 0;
         G.isPauseGame = false;
@@ -182,5 +148,33 @@ public class SisterGameTests
         Play.Wait(0.1f);
         Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
         Assert.NotNull(GameObject.Find("LobbyCanvas"));
+    }
+
+    static string Call(string line)
+    {
+        StringWriter output = new StringWriter();
+        Program.Command("call " + line, output);
+        return output.ToString().Replace(Environment.NewLine, "\n");
+    }
+
+    [Fact]
+    public void CallRunsAPublicMethodOnAnObjectOrAClassAndPrintsWhatItReturns()
+    {
+        Build();
+        Assert.Equal("", Call("UISelectLevel ReceiveScoreCg 305") + Call("UISelectLevel ShowWinOrDefaut true") + Call("UISelectLevel SetNextLevel"));
+        Assert.Equal("--305", Digits("Panel/AccountScrn/ScoreParent"));
+        Assert.Contains("AudioSource clip=sound_005 playing=True loop=False volume=1", Play.Show("UISelectLevel"));
+        Assert.Equal("MonsterInfo m_dwWaves=2 m_bType=2\n", Call("CoreStaticDataManager GetNpcInfoByWaves 2"));
+        Assert.Equal("WeaponInfo m_dwWeaponID=2\n", Call("CoreStaticDataManager GetWeaponInfoByID 2"));
+        Assert.Equal("0.5\n", Call("JF_SoundManager PlaySound win"));
+        Call("Lobby_SoundManager volume 0");
+        Assert.Equal(0, PlayerPrefs.GetInt("AudioVolume"));
+        Assert.Equal("no Nope taking 1 arguments on Lobby_SoundManager\n", Call("Lobby_SoundManager Nope 1"));
+        Assert.Equal("no ReceiveScoreCg taking 1 arguments on UISelectLevel\n", Call("UISelectLevel ReceiveScoreCg x"));
+        Assert.StartsWith("no X taking 0 arguments on Nope\n", Call("Nope X"));
+        // A minus sign reaches int.Parse: the exception is logged and the next call still runs.
+        Assert.StartsWith("Exception: System.FormatException", Play.Logs(() => Call("UISelectLevel SetScore -5")).Single());
+        Assert.Equal("", Call("UISelectLevel ReceiveScoreCg 1"));
+        Assert.Equal("--306", Digits("Integral/JiFens"));
     }
 }
