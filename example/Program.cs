@@ -118,9 +118,9 @@ public static class Program
             string text = Describe(c);
             if (text != null) output.WriteLine(indent + "  " + c.GetType().Name + " " + text);
         }
-        for (int i = 0; i < go.transform.childCount; i++)
+        for (int i = 0; i < t.childCount; i++)
         {
-            GameObject child = go.transform.GetChild(i).gameObject;
+            GameObject child = t.GetChild(i).gameObject;
             if (child.activeSelf) Print(child, indent + "  ", output);
         }
     }
@@ -135,12 +135,17 @@ public static class Program
             return "clip=" + Value(a.clip) + " playing=" + a.isPlaying + " loop=" + a.loop + " volume=" + Value(a.volume);
         }
         if (c is MeshRenderer) return "_Emission=" + ((MeshRenderer)c).material.GetColor("_Emission");
-        if (c.GetType().Assembly != typeof(JF_GameCtrl).Assembly) return null;
+        return c.GetType().Assembly == typeof(JF_GameCtrl).Assembly ? Fields(c) : null;
+    }
+
+    // The public fields as an inspector shows them: "name=value ...".
+    static string Fields(object o)
+    {
         string text = "";
-        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+        foreach (FieldInfo f in o.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
             if (f.IsDefined(typeof(HideInInspector), false) || !Shown(f.FieldType)) continue;
-            text += " " + f.Name + "=" + Value(f.GetValue(c));
+            text += " " + f.Name + "=" + Value(f.GetValue(o));
         }
         return text.TrimStart();
     }
@@ -256,9 +261,7 @@ public static class Program
             output.WriteLine(Value(result));
             return;
         }
-        string text = result.GetType().Name;
-        foreach (FieldInfo f in result.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) text += " " + f.Name + "=" + Value(f.GetValue(result));
-        output.WriteLine(text);
+        output.WriteLine(result.GetType().Name + " " + Fields(result));
     }
     #endregion
 }
