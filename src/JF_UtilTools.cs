@@ -131,10 +131,9 @@ public class JF_UtilTools
             // Back-left directions get 180° plus their angle from the back axis.
             alpha = Vector3.Angle(Vector3.back, Dir.normalized) + 180;
         }
-        // The angle computed here is fed into cos/sin as if measured from +X, which is how
-        // GetCurvePos(pos, r, angle) interprets it.
-        float dwX = _dwRadius * Mathf.Cos(alpha * 0.017453292f) + _Pos.x;
-        float dwY = _dwRadius * Mathf.Sin(alpha * 0.017453292f) + _Pos.z;
+        // The angle computed here runs from +Z toward +X, so its sine gives x and its cosine z.
+        float dwX = _dwRadius * Mathf.Sin(alpha * 0.017453292f) + _Pos.x;
+        float dwY = _dwRadius * Mathf.Cos(alpha * 0.017453292f) + _Pos.z;
         Vector3 dwPos = new Vector3(dwX, _Pos.y, dwY);
         return dwPos;
     }

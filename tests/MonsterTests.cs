@@ -212,6 +212,17 @@ public class MonsterTests
     }
 
     [Fact]
+    public void APointOnACircleAroundACentreLiesInTheGivenDirection()
+    {
+        Play.Level(0);
+        Vector3 centre = new Vector3(1, 2, 3);
+        foreach (Vector3 dir in new[] { Vector3.right, Vector3.forward, new Vector3(-1, 0, 1), new Vector3(1, 0, -1), new Vector3(-1, 0, -1) })
+        {
+            Assert.Equal(0, Vector3.Distance(centre + dir.normalized * 2, JF_UtilTools.Instance.GetCurvePos(centre, 2, dir)), 4);
+        }
+    }
+
+    [Fact]
     public void TheBossBarShowsFullFallsToHpOverMaxDropsTwoPowerUpsBelow70And40PercentAndHidesOnDeath()
     {
         JF_GameCtrl g = Wave2(1);
