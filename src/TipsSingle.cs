@@ -9,7 +9,7 @@ public class TipsSingle : MonoBehaviour
     private Color m_colorEnd;
     private bool isCanUp = false;
 
-    private eTipsDestroy tipsDestroy;
+    private eTipsDestroy tipsDestroy = eTipsDestroy.Destory;
 
     void Awake()
     {

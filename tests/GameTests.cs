@@ -147,6 +147,20 @@ public class GameTests
     }
 
     [Fact]
+    public void ATipRisesFadesAndIsGone()
+    {
+        Play.Level(0);
+        GameObject tip = new GameObject("Tip");
+        tip.transform.position = new Vector3(0, 100, 3);
+        TextMesh text = tip.AddComponent<TextMesh>();
+        tip.AddComponent<TipsSingle>();
+        Play.Wait(0.9f);
+        Assert.Equal(new Vector3(0, 100.7f, 3), tip.transform.position);
+        Assert.InRange(text.color.a, 0.01f, 0.99f);
+        Assert.True(Play.Until(() => tip == null, 0.5f));
+    }
+
+    [Fact]
     public void APowerUpTouchingThePlayerChangesBulletDamageAndSkin()
     {
         JF_GameCtrl game = Play.Level(1);
