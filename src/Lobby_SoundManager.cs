@@ -127,7 +127,7 @@ public class Lobby_SoundManager{
     /// <param name="soundName">Sound name.</param>
     public static AudioSource PlaySoundForLoop(string soundName)
     {
-        AudioSource source = audioListener.gameObject.AddComponent<AudioSource>();
+        AudioSource source = IdleSource();
         source.clip = GetAudioClip(soundName);
         source.loop = true;
         source.volume = PlayerPrefs.HasKey("AudioVolume") ? PlayerPrefs.GetInt("AudioVolume") : 1;
@@ -156,7 +156,7 @@ public class Lobby_SoundManager{
             return;
         }
         source.Stop();
-        // The component stays. Clearing the clip lets PlaySound reuse it.
+        // The component stays. Clearing the clip lets PlaySound and PlaySoundForLoop reuse it.
         source.clip = null;
     }
 
@@ -166,8 +166,8 @@ public class Lobby_SoundManager{
     /// <param name="soundName">背景音乐名字</param>
     public static float PlaySound(string soundName)
     {
-        // The first source on the listener is reused only while its clip is null. Looping sources
-        // keep their clip, so a new source is added instead.
+        // The first source on the listener is reused while its clip is null. Looping sources
+        // keep their clip, so another source without one is taken, or added.
         AudioSource source = audioListener.GetComponent<AudioSource>();
         if (source == null)
         {
@@ -175,13 +175,29 @@ public class Lobby_SoundManager{
         }
         if (source.clip != null)
         {
-            source = audioListener.gameObject.AddComponent<AudioSource>();
+            source = IdleSource();
         }
 
         int volume = PlayerPrefs.HasKey("AudioVolume") ? PlayerPrefs.GetInt("AudioVolume") : 1;
         source.PlayOneShot(GetAudioClip(soundName), volume);
         // Returns the clip length in seconds so callers can wait for the sound to finish.
         return GetAudioClip(soundName).length;
+    }
+
+    /// <summary>
+    /// The first source on the listener that holds no clip (stopped, or one PlaySound plays its
+    /// one-shots on), else a new one.
+    /// </summary>
+    static AudioSource IdleSource()
+    {
+        foreach (AudioSource source in audioListener.GetComponents<AudioSource>())
+        {
+            if (source.clip == null)
+            {
+                return source;
+            }
+        }
+        return audioListener.gameObject.AddComponent<AudioSource>();
     }
 
     #region 通用按钮音效

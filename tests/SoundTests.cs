@@ -76,10 +76,12 @@ public class SoundTests
     }
 
     [Fact]
-    public void TheLobbysOneShotTakesTheFirstSourceOnlyWhileItHoldsNoClip()
+    public void TheLobbysOneShotsShareAClipLessSourceBesideTheLoopAndTakeTheStoppedOne()
     {
         Play.Lobby();
         Assert.True(Play.Click("BeginBtn"));
+        Assert.Equal(2, Listener().Length);
+        Lobby_SoundManager.PlaySound("click_UI");
         Assert.Equal(2, Listener().Length);
         Lobby_SoundManager.DestorySound(Listener()[0]);
         Lobby_SoundManager.PlaySound("click_UI");
