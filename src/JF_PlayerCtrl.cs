@@ -49,15 +49,13 @@ public class JF_PlayerCtrl : MonoBehaviour
         }
 
 
-        // The step is sampled only every fifth frame. The division below is applied every frame to
-        // the held value, so it grows between samples.
+        // The step is sampled only every fifth frame and held, scaled once, until the next sample.
         if (Time.frameCount % 5 == 0)
         {
             m_dwOffset = m_dwPlaneX - m_dwLastXValue;
             m_dwLastXValue = m_dwPlaneX;                         // 当前帧的距离   上一帧的距离          
+            m_dwOffset = m_dwOffset / m_dwRatio;
         }
-
-        m_dwOffset = m_dwOffset / m_dwRatio;
 
         if(m_dwMaxOffset <= m_dwOffset && m_dwMaxOffset <= 30)
         {

@@ -148,7 +148,7 @@ namespace UnityEngine
             return new Quaternion((m02 + m20) / s2, (m12 + m21) / s2, 0.25f * s2, (m10 - m01) / s2);
         }
 
-        // Read back in [0, 360).
+        // Read back in [0, 360), -0 as 0.
         public Vector3 eulerAngles
         {
             get
@@ -173,7 +173,7 @@ namespace UnityEngine
         static float Wrap(float a)
         {
             a %= 360f;
-            if (a < 0) a += 360f;
+            if (a <= 0) a += 360f;
             return a >= 359.9999f ? 0f : a;
         }
     }
