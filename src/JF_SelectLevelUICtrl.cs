@@ -95,8 +95,9 @@ public class JF_SelectLevelUICtrl : MonoBehaviour
         {
             if (Time.time - m_dwBackTime >= 0.75f)
             {
-                // Fires on every frame while the button stays held past the threshold.
+                // Fires once; the release that follows asks nothing more.
                 OVRManager.PlatformUIGlobalMenu();
+                isBack = false;
             }
         }
         else if (Input.GetButtonUp("Cancel") && isBack)
