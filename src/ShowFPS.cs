@@ -16,9 +16,8 @@ public class ShowFPS : MonoBehaviour
 	private void Update()
 	{
 		this.timeleft -= Time.deltaTime;
-		// Adds this frame's rate scaled by timeScale; at timeScale 1 and deltaTime 0.02 that adds
-		// 50.
-		this.accum += Time.timeScale / Time.deltaTime;
+		// Adds this frame's real rate, also while paused; at deltaTime 0.02 that adds 50.
+		this.accum += 1 / Time.unscaledDeltaTime;
 		this.frames++;
 		if (this.timeleft <= 0)
 		{

@@ -14,6 +14,7 @@ namespace UnityEngine
         public static float captureDeltaTime = 0.02f;
         public static float timeScale = 1f;
         public static float deltaTime { get { return captureDeltaTime * timeScale; } }
+        public static float unscaledDeltaTime { get { return captureDeltaTime; } }
         public static float time { get { return (float)s_dTime; } }
         public static int frameCount { get; private set; }
 
