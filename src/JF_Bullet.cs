@@ -96,9 +96,9 @@ public class JF_Bullet : MonoBehaviour
 
             if (!JF_GameData.GAME_START)
             {
-                // Execution continues after recovery, so in this frame the bullet still moves and
-                // can still register a hit.
+                // A recovered bullet neither moves nor hits anything this frame.
                 Recovery();
+                return;
             }
 
             if (m_currBulletType == m_eBulletType.Player)
