@@ -210,9 +210,8 @@ public class JF_UtilTools
                 for (int i = 0; i < 4; i++)
                 {
                     bullet = JF_BulletManager.Instance.GetEnemyBullet(bulletType);
-                    // Offsets −0.7, −0.2, 0.3 and 0.8, so this row is not centred on the centre
-                    // point.
-                    bullet.SetMoveDir(new Vector3(_CenterPos.x + i * 0.5f - 0.7f, _CenterPos.y, _CenterPos.z), m_MoveDir, m_eBulletType.Enemy, _Attack);
+                    // Offsets −0.75, −0.25, 0.25 and 0.75, centred.
+                    bullet.SetMoveDir(new Vector3(_CenterPos.x + i * 0.5f - 0.75f, _CenterPos.y, _CenterPos.z), m_MoveDir, m_eBulletType.Enemy, _Attack);
                 }
                 break;
             case 5:
@@ -227,8 +226,8 @@ public class JF_UtilTools
                 for (int i = 0; i < 6; i++)
                 {
                     bullet = JF_BulletManager.Instance.GetEnemyBullet(bulletType);
-                    // Offsets run from −1.35 to +1.15 in steps of 0.5, slightly left of centre.
-                    bullet.SetMoveDir(new Vector3(_CenterPos.x + i * 0.5f - 1.35f, _CenterPos.y, _CenterPos.z), m_MoveDir, m_eBulletType.Enemy, _Attack);
+                    // Offsets run from −1.25 to +1.25 in steps of 0.5, centred.
+                    bullet.SetMoveDir(new Vector3(_CenterPos.x + i * 0.5f - 1.25f, _CenterPos.y, _CenterPos.z), m_MoveDir, m_eBulletType.Enemy, _Attack);
                 }
                 break;
             case 7:
@@ -292,9 +291,8 @@ public class JF_UtilTools
             case 7:
                 for (int i = 0; i < 7; i++)
                 {
-                    // With 7 bullets the spread runs from angle−28 to angle+14, offset one step
-                    // from centre.
-                    m_dwAngles = (i - 3) * dwAngles + angle - dwAngles;
+                    // With 7 bullets the spread runs from angle−21 to angle+21, centred.
+                    m_dwAngles = (i - 3) * dwAngles + angle;
                     Vector3 _pos1 = GetCurvePos(1.0f, m_dwAngles);
                     vdir = _pos1.normalized;
                     vdirNew = new Vector3(vdir.x, m_MoveDir.y, vdir.z);
