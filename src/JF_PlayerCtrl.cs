@@ -83,7 +83,7 @@ public class JF_PlayerCtrl : MonoBehaviour
         switch (_ePlayerSkin)
         {
             case ePlayerSkin.eRed:
-                m_meshRender.material.SetColor("_Emission", new Color(0.9f, 1, 1, 1));
+                m_meshRender.material.SetColor("_Emission", new Color(0.9f, 0, 0, 1));
                 break;
             case ePlayerSkin.eBlue:
                 m_meshRender.material.SetColor("_Emission", new Color(0  , 0.2f,  1, 1));

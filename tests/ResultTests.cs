@@ -91,7 +91,7 @@ public class ResultTests
         Assert.Equal(0, JF_GameData.BornPropTempValue);
         Assert.Equal(PlayerBulletCate.bRedPoint, game.m_eBulletCate);
         Assert.Equal(10, game.m_dwAttack);
-        Assert.Contains("_Emission=RGBA(0.900, 1.000, 1.000, 1.000)", Play.Show("Player"));
+        Assert.Contains("_Emission=RGBA(0.900, 0.000, 0.000, 1.000)", Play.Show("Player"));
         Assert.Equal(new[] { 36, 48, 60 }, Play.All<JF_MonsterCtrl>().OrderBy(m => m.name).Select(m => (int)System.Math.Round(m.m_dwHp)));
         Assert.Equal(new Vector3(0, 99, 35), Play.Find<Transform>("monster0(Clone)").position);
         Assert.Equal(3, game.m_cRadarCtrl.m_dicPoint.Count);
