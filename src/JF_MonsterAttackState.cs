@@ -116,7 +116,7 @@ public class JF_MonsterAttackState : JF_MonsterStateBase
     {
         // Random.Range with int bounds excludes the upper bound, so only the first three
         // BossAttackMode values (0 to 2) are ever picked.
-        m_bAttackMode = (BossAttackMode)((byte)Random.Range(0, 3));
+        m_bAttackMode = (BossAttackMode)Random.Range(0, 3);
         return m_bAttackMode;
     }
 }

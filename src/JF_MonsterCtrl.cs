@@ -418,7 +418,7 @@ public class JF_MonsterCtrl : MonoBehaviour
                 break;
             case BossAttackMode.eContinueStaightHit:                    // 每次发射三个直射 ， 持续发射三次
                 m_dBulletSum = Random.Range(3, 6);
-                m_dwBossAttackTime = (m_dBulletSum - 1) * 0.5f + (float)0.1f;
+                m_dwBossAttackTime = (m_dBulletSum - 1) * 0.5f + 0.1f;
                 StartCoroutine(BossAttackByContinueStaightHit());
                 break;
             default:

@@ -25,7 +25,7 @@ public class JF_MonsterDieState : JF_MonsterStateBase
         JF_SoundManager.PlaySound("baozha", 1.0f);
 
         int index = Random.Range(0, m_cMonsterCtrl.m_particleExplosion.Length);
-        ParticleSystem temp = GameObject.Instantiate(m_cMonsterCtrl.m_particleExplosion[index]) as ParticleSystem;
+        ParticleSystem temp = GameObject.Instantiate(m_cMonsterCtrl.m_particleExplosion[index]);
         if (m_cMonsterCtrl.m_cMonsterInfo.m_bIsBoss)
         {
             // Boss explosions are drawn at twice the scale and last 2 s instead of 1.2 s; the
