@@ -62,10 +62,9 @@ public class JF_UtilTools
     /// <returns></returns>
     public Vector3 GetCurvePos(float _dwRadius, float angle)
     {
-        // 0.017453292 is π/180, the degree-to-radian factor. The circle lies in the XZ plane, and
-        // Y is always 0.
-        float dwX = _dwRadius * Mathf.Cos(angle * 0.017453292f);
-        float dwY = _dwRadius * Mathf.Sin(angle * 0.017453292f);
+        // The circle lies in the XZ plane, and Y is always 0.
+        float dwX = _dwRadius * Mathf.Cos(angle * Mathf.Deg2Rad);
+        float dwY = _dwRadius * Mathf.Sin(angle * Mathf.Deg2Rad);
         Vector3 dwPos = new Vector3(dwX, 0, dwY);
         return dwPos;
     }
@@ -78,11 +77,11 @@ public class JF_UtilTools
     /// <returns></returns>
     public Vector3 GetCurvePos(float _dwRadius, float angle, float AngleZ)
     {
-        float dwX = _dwRadius * Mathf.Cos(angle * 0.017453292f);
-        float dwY = _dwRadius * Mathf.Sin(angle * 0.017453292f);
+        float dwX = _dwRadius * Mathf.Cos(angle * Mathf.Deg2Rad);
+        float dwY = _dwRadius * Mathf.Sin(angle * Mathf.Deg2Rad);
         // The height uses only AngleZ, so the point is not on a true sphere unless the caller
         // keeps the angles consistent.
-        float dwZ = _dwRadius * Mathf.Cos(AngleZ * 0.017453292f); ;
+        float dwZ = _dwRadius * Mathf.Cos(AngleZ * Mathf.Deg2Rad); ;
         Vector3 dwPos = new Vector3(dwX, dwZ, dwY);
         return dwPos;
     }
@@ -95,9 +94,9 @@ public class JF_UtilTools
     /// <returns></returns>
     public Vector3 GetCurvePos(Vector3 _Pos, float _dwRadius, float angle)
     {
-        float dwX = _dwRadius * Mathf.Cos(angle * 0.017453292f) + _Pos.x;
+        float dwX = _dwRadius * Mathf.Cos(angle * Mathf.Deg2Rad) + _Pos.x;
         // The sine term goes into Z, and the centre's height is kept unchanged.
-        float dwY = _dwRadius * Mathf.Sin(angle * 0.017453292f) + _Pos.z;
+        float dwY = _dwRadius * Mathf.Sin(angle * Mathf.Deg2Rad) + _Pos.z;
         Vector3 dwPos = new Vector3(dwX, _Pos.y, dwY);
         return dwPos;
     }
@@ -132,8 +131,8 @@ public class JF_UtilTools
             alpha = Vector3.Angle(Vector3.back, Dir.normalized) + 180;
         }
         // The angle computed here runs from +Z toward +X, so its sine gives x and its cosine z.
-        float dwX = _dwRadius * Mathf.Sin(alpha * 0.017453292f) + _Pos.x;
-        float dwY = _dwRadius * Mathf.Cos(alpha * 0.017453292f) + _Pos.z;
+        float dwX = _dwRadius * Mathf.Sin(alpha * Mathf.Deg2Rad) + _Pos.x;
+        float dwY = _dwRadius * Mathf.Cos(alpha * Mathf.Deg2Rad) + _Pos.z;
         Vector3 dwPos = new Vector3(dwX, _Pos.y, dwY);
         return dwPos;
     }
