@@ -41,17 +41,16 @@ public class JF_UtilTools
     /// <returns></returns>
     public List<Vector3> GetPointsByRadius(float _wRadius,int _wNum)
     {
-        List<Vector3> wTemp = new List<Vector3>();
+        List<Vector3> points = new List<Vector3>();
         // The random offset is an integer from 0 up to 360/_wNum, exclusive. With 4 points the
         // offset lies in 0 to 89, and the points sit 90° apart.
         float angles = UnityEngine.Random.Range(0, 360 / _wNum);
         for (int i = 0; i < _wNum; i++)
         {
             // _wNum must be positive; zero would divide by zero.
-            Vector3 wTemp2 = GetCurvePos(_wRadius, 360f / _wNum * i + angles);
-            wTemp.Add(wTemp2);
+            points.Add(GetCurvePos(_wRadius, 360f / _wNum * i + angles));
         }
-        return wTemp;
+        return points;
     }
 
     /// <summary>
@@ -64,9 +63,8 @@ public class JF_UtilTools
     {
         // The circle lies in the XZ plane, and Y is always 0.
         float dwX = _dwRadius * Mathf.Cos(angle * Mathf.Deg2Rad);
-        float dwY = _dwRadius * Mathf.Sin(angle * Mathf.Deg2Rad);
-        Vector3 dwPos = new Vector3(dwX, 0, dwY);
-        return dwPos;
+        float dwZ = _dwRadius * Mathf.Sin(angle * Mathf.Deg2Rad);
+        return new Vector3(dwX, 0, dwZ);
     }
     /// <summary>
     ///  抛物线轨迹Y为0的球
@@ -78,12 +76,11 @@ public class JF_UtilTools
     public Vector3 GetCurvePos(float _dwRadius, float angle, float AngleZ)
     {
         float dwX = _dwRadius * Mathf.Cos(angle * Mathf.Deg2Rad);
-        float dwY = _dwRadius * Mathf.Sin(angle * Mathf.Deg2Rad);
+        float dwZ = _dwRadius * Mathf.Sin(angle * Mathf.Deg2Rad);
         // The height uses only AngleZ, so the point is not on a true sphere unless the caller
         // keeps the angles consistent.
-        float dwZ = _dwRadius * Mathf.Cos(AngleZ * Mathf.Deg2Rad); ;
-        Vector3 dwPos = new Vector3(dwX, dwZ, dwY);
-        return dwPos;
+        float dwY = _dwRadius * Mathf.Cos(AngleZ * Mathf.Deg2Rad);
+        return new Vector3(dwX, dwY, dwZ);
     }
     /// <summary>
     /// 获得  中心为_Pos,半径为_Radius，angle角度时的坐标
@@ -96,9 +93,8 @@ public class JF_UtilTools
     {
         float dwX = _dwRadius * Mathf.Cos(angle * Mathf.Deg2Rad) + _Pos.x;
         // The sine term goes into Z, and the centre's height is kept unchanged.
-        float dwY = _dwRadius * Mathf.Sin(angle * Mathf.Deg2Rad) + _Pos.z;
-        Vector3 dwPos = new Vector3(dwX, _Pos.y, dwY);
-        return dwPos;
+        float dwZ = _dwRadius * Mathf.Sin(angle * Mathf.Deg2Rad) + _Pos.z;
+        return new Vector3(dwX, _Pos.y, dwZ);
     }
 
     /// <summary>
@@ -132,9 +128,8 @@ public class JF_UtilTools
         }
         // The angle computed here runs from +Z toward +X, so its sine gives x and its cosine z.
         float dwX = _dwRadius * Mathf.Sin(alpha * Mathf.Deg2Rad) + _Pos.x;
-        float dwY = _dwRadius * Mathf.Cos(alpha * Mathf.Deg2Rad) + _Pos.z;
-        Vector3 dwPos = new Vector3(dwX, _Pos.y, dwY);
-        return dwPos;
+        float dwZ = _dwRadius * Mathf.Cos(alpha * Mathf.Deg2Rad) + _Pos.z;
+        return new Vector3(dwX, _Pos.y, dwZ);
     }
     #region  BOSS射击
     /// <summary>
@@ -263,7 +258,7 @@ public class JF_UtilTools
         }
         float dwDis = 1.0f;
         float dwAngles = 7.0f;
-        float dw = 3;
+        float dwRadius = 3;
         // Only this vector's y is used: it gives every fan bullet the same vertical slope toward
         // the target's height.
         m_MoveDir = (m_TargetPos - new Vector3(m_TargetPos.x, _CenterPos.y, _CenterPos.z - dwDis)).normalized;
@@ -277,12 +272,11 @@ public class JF_UtilTools
                     // Bullets are spaced 7° apart. Even counts shift by half a step; for 8 the
                     // angles run from angle−24.5 to angle+24.5.
                     m_dwAngles = (i - 3) * dwAngles + angle - dwAngles / 2;
-                    Vector3 _pos1 = GetCurvePos(1.0f, m_dwAngles);
-                    vdir = _pos1.normalized;
+                    vdir = GetCurvePos(1.0f, m_dwAngles).normalized;
                     vdirNew = new Vector3(vdir.x, m_MoveDir.y, vdir.z);
                     // Spawns on a circle of radius 3 around a point 1 unit ahead in +Z, along each
                     // bullet's own heading.
-                    vPos = GetCurvePos(new Vector3(_CenterPos.x, _CenterPos.y, _CenterPos.z + dwDis), dw, m_dwAngles);
+                    vPos = GetCurvePos(new Vector3(_CenterPos.x, _CenterPos.y, _CenterPos.z + dwDis), dwRadius, m_dwAngles);
                     bullet = JF_BulletManager.Instance.GetEnemyBullet(bulletType);
                     bullet.SetMoveDir(vPos, vdirNew, m_eBulletType.Enemy, _Attack);
                 }
@@ -292,10 +286,9 @@ public class JF_UtilTools
                 {
                     // With 7 bullets the spread runs from angle−21 to angle+21, centred.
                     m_dwAngles = (i - 3) * dwAngles + angle;
-                    Vector3 _pos1 = GetCurvePos(1.0f, m_dwAngles);
-                    vdir = _pos1.normalized;
+                    vdir = GetCurvePos(1.0f, m_dwAngles).normalized;
                     vdirNew = new Vector3(vdir.x, m_MoveDir.y, vdir.z);
-                    vPos = GetCurvePos(new Vector3(_CenterPos.x, _CenterPos.y, _CenterPos.z + dwDis), dw, m_dwAngles);
+                    vPos = GetCurvePos(new Vector3(_CenterPos.x, _CenterPos.y, _CenterPos.z + dwDis), dwRadius, m_dwAngles);
                     bullet = JF_BulletManager.Instance.GetEnemyBullet(bulletType);
                     bullet.SetMoveDir(vPos, vdirNew, m_eBulletType.Enemy, _Attack);
                 }
@@ -304,10 +297,9 @@ public class JF_UtilTools
                 for (int i = 0; i < 6; i++)
                 {
                     m_dwAngles = (i - 2) * dwAngles + angle - dwAngles / 2;
-                    Vector3 _pos1 = GetCurvePos(1.0f, m_dwAngles);
-                    vdir = _pos1.normalized;
+                    vdir = GetCurvePos(1.0f, m_dwAngles).normalized;
                     vdirNew = new Vector3(vdir.x, m_MoveDir.y, vdir.z);
-                    vPos = GetCurvePos(new Vector3(_CenterPos.x, _CenterPos.y, _CenterPos.z + dwDis), dw, m_dwAngles);
+                    vPos = GetCurvePos(new Vector3(_CenterPos.x, _CenterPos.y, _CenterPos.z + dwDis), dwRadius, m_dwAngles);
                     bullet = JF_BulletManager.Instance.GetEnemyBullet(bulletType);
                     bullet.SetMoveDir(vPos, vdirNew, m_eBulletType.Enemy, _Attack);
                 }
@@ -316,10 +308,9 @@ public class JF_UtilTools
                 for (int i = 0; i < 5; i++)
                 {
                     m_dwAngles = (i - 2) * dwAngles + angle;
-                    Vector3 _pos1 = GetCurvePos(1.0f, m_dwAngles);
-                    vdir = _pos1.normalized;
+                    vdir = GetCurvePos(1.0f, m_dwAngles).normalized;
                     vdirNew = new Vector3(vdir.x, m_MoveDir.y, vdir.z);
-                    vPos = GetCurvePos(new Vector3(_CenterPos.x, _CenterPos.y, _CenterPos.z + dwDis), dw, m_dwAngles);
+                    vPos = GetCurvePos(new Vector3(_CenterPos.x, _CenterPos.y, _CenterPos.z + dwDis), dwRadius, m_dwAngles);
                     bullet = JF_BulletManager.Instance.GetEnemyBullet(bulletType);
                     bullet.SetMoveDir(vPos, vdirNew, m_eBulletType.Enemy, _Attack);
                 }
@@ -328,10 +319,9 @@ public class JF_UtilTools
                 for (int i = 0; i < 4; i++)
                 {
                     m_dwAngles = (i - 1) * dwAngles + angle - dwAngles / 2;
-                    Vector3 _pos1 = GetCurvePos(1.0f, m_dwAngles);
-                    vdir = _pos1.normalized;
+                    vdir = GetCurvePos(1.0f, m_dwAngles).normalized;
                     vdirNew = new Vector3(vdir.x, m_MoveDir.y, vdir.z);
-                    vPos = GetCurvePos(new Vector3(_CenterPos.x, _CenterPos.y, _CenterPos.z + dwDis), dw, m_dwAngles);
+                    vPos = GetCurvePos(new Vector3(_CenterPos.x, _CenterPos.y, _CenterPos.z + dwDis), dwRadius, m_dwAngles);
                     bullet = JF_BulletManager.Instance.GetEnemyBullet(bulletType);
                     bullet.SetMoveDir(vPos, vdirNew, m_eBulletType.Enemy, _Attack);
                 }
@@ -340,10 +330,9 @@ public class JF_UtilTools
                 for (int i = 0; i < 3; i++)
                 {
                     m_dwAngles = (i - 1) * dwAngles + angle;
-                    Vector3 _pos1 = GetCurvePos(1.0f, m_dwAngles);
-                    vdir = _pos1.normalized;
+                    vdir = GetCurvePos(1.0f, m_dwAngles).normalized;
                     vdirNew = new Vector3(vdir.x, m_MoveDir.y, vdir.z);
-                    vPos = GetCurvePos(new Vector3(_CenterPos.x, _CenterPos.y, _CenterPos.z + dwDis), dw, m_dwAngles);
+                    vPos = GetCurvePos(new Vector3(_CenterPos.x, _CenterPos.y, _CenterPos.z + dwDis), dwRadius, m_dwAngles);
                     bullet = JF_BulletManager.Instance.GetEnemyBullet(bulletType);
                     bullet.SetMoveDir(vPos, vdirNew, m_eBulletType.Enemy, _Attack);
                 }
@@ -352,20 +341,18 @@ public class JF_UtilTools
                 for (int i = 0; i < 2; i++)
                 {
                     m_dwAngles = i * dwAngles + angle - dwAngles / 2;
-                    Vector3 _pos1 = GetCurvePos(1.0f, m_dwAngles);
-                    vdir = _pos1.normalized;
+                    vdir = GetCurvePos(1.0f, m_dwAngles).normalized;
                     vdirNew = new Vector3(vdir.x, m_MoveDir.y, vdir.z);
-                    vPos = GetCurvePos(new Vector3(_CenterPos.x, _CenterPos.y, _CenterPos.z + dwDis), dw, m_dwAngles);
+                    vPos = GetCurvePos(new Vector3(_CenterPos.x, _CenterPos.y, _CenterPos.z + dwDis), dwRadius, m_dwAngles);
                     bullet = JF_BulletManager.Instance.GetEnemyBullet(bulletType);
                     bullet.SetMoveDir(vPos, vdirNew, m_eBulletType.Enemy, _Attack);
                 }
                 break;
             case 1:
                 m_dwAngles = angle;
-                Vector3 _pos2 = GetCurvePos(1.0f, m_dwAngles);
-                vdir = _pos2.normalized;
+                vdir = GetCurvePos(1.0f, m_dwAngles).normalized;
                 vdirNew = new Vector3(vdir.x, m_MoveDir.y, vdir.z);
-                vPos = GetCurvePos(new Vector3(_CenterPos.x, _CenterPos.y, _CenterPos.z + dwDis), dw, m_dwAngles);
+                vPos = GetCurvePos(new Vector3(_CenterPos.x, _CenterPos.y, _CenterPos.z + dwDis), dwRadius, m_dwAngles);
                 bullet = JF_BulletManager.Instance.GetEnemyBullet(bulletType);
                 bullet.SetMoveDir(vPos, vdirNew, m_eBulletType.Enemy, _Attack);
                 break;
@@ -375,7 +362,7 @@ public class JF_UtilTools
                     m_dwAngles = (i - 1) * dwAngles + angle;
                     vdir = GetCurvePos(1.0f, m_dwAngles).normalized;
                     vdirNew = new Vector3(vdir.x, m_MoveDir.y, vdir.z);
-                    vPos = GetCurvePos(new Vector3(_CenterPos.x, _CenterPos.y, _CenterPos.z + dwDis), dw, m_dwAngles);
+                    vPos = GetCurvePos(new Vector3(_CenterPos.x, _CenterPos.y, _CenterPos.z + dwDis), dwRadius, m_dwAngles);
                     bullet = JF_BulletManager.Instance.GetEnemyBullet(bulletType);
                     bullet.SetMoveDir(vPos, vdirNew, m_eBulletType.Enemy, _Attack);
                 }
