@@ -84,8 +84,7 @@ public class JF_OrnamentManager
         m_objCityOrmentParent.transform.position = Vector3.zero;
 
         // Six pools, one for each ornament type handled in GetOrementByType and CreatOrement.
-        // Adding an enum value needs another list here.
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < (int)JF_OrementType.length; i++)
         {
             m_listOrement.Add(new List<GameObject>());
         }
