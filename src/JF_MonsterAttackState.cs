@@ -12,7 +12,7 @@ public class JF_MonsterAttackState : JF_MonsterStateBase
     Vector3 dir = Vector3.back;
 
     BossAttackMode m_EnemyAttackMode;
-    float m_dwTim;
+    float m_dwDuration;
 
     public JF_MonsterAttackState(JF_MonsterCtrl _cMonsterCtrl)
     {
@@ -28,7 +28,7 @@ public class JF_MonsterAttackState : JF_MonsterStateBase
         m_dwTime = Time.time;
         m_bAttacked = false;
         m_bBeginState = true;
-        m_dwTim = 1.1f;
+        m_dwDuration = 1.1f;
     }
 
     public override void UpdateState()
@@ -46,11 +46,11 @@ public class JF_MonsterAttackState : JF_MonsterStateBase
                 m_bAttacked = true;
                 // BossAttackStyle returns how long this volley lasts; the state ends once that
                 // much time has passed since Begin.
-                m_dwTim = m_cMonsterCtrl.BossAttackStyle(BossAttackMode.eDivergenceForm);
+                m_dwDuration = m_cMonsterCtrl.BossAttackStyle(BossAttackMode.eDivergenceForm);
             }
             else
             {
-                if (Time.time - m_dwTime >= m_dwTim)
+                if (Time.time - m_dwTime >= m_dwDuration)
                 {
                     End();
                 }
@@ -94,11 +94,11 @@ public class JF_MonsterAttackState : JF_MonsterStateBase
             {
                 m_bAttacked = true;
                 m_EnemyAttackMode = GetEnemyAttMode();
-                m_dwTim = m_cMonsterCtrl.BossAttackStyle(m_EnemyAttackMode);
+                m_dwDuration = m_cMonsterCtrl.BossAttackStyle(m_EnemyAttackMode);
             }
             else
             {
-                if (Time.time - m_dwTime >= m_dwTim)
+                if (Time.time - m_dwTime >= m_dwDuration)
                 {
                     End();
                 }

@@ -24,7 +24,7 @@ public class UISlcLevelCtrl : MonoBehaviour {
     private Transform m_trsPanal;
     private Transform m_trsbrokenParent;
     private Transform[] m_trsBrokens;
-    RectTransform[] m_recbrokenst;
+    RectTransform[] m_rectBrokens;
     private Transform m_trsAccount;
     private Transform m_trsDefaut;
     private Transform m_trsWin;
@@ -67,11 +67,11 @@ public class UISlcLevelCtrl : MonoBehaviour {
         m_trsPanal = m_trsSelf.Find("Panel");
         m_trsbrokenParent = m_trsPanal.Find("BrokenScreen").transform;
         m_trsBrokens = new Transform[m_trsbrokenParent.childCount];
-        m_recbrokenst = new RectTransform[m_trsbrokenParent.childCount];
+        m_rectBrokens = new RectTransform[m_trsbrokenParent.childCount];
         for (int i = 0; i < m_trsBrokens.Length; i++)
         {
             m_trsBrokens[i] = m_trsbrokenParent.GetChild(i).transform;
-            m_recbrokenst[i] = m_trsBrokens[i].GetComponent<RectTransform>();
+            m_rectBrokens[i] = m_trsBrokens[i].GetComponent<RectTransform>();
         }
 
         m_trsAccount = m_trsPanal.Find("AccountScrn").transform;
