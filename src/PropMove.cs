@@ -36,7 +36,7 @@ public class PropMove : MonoBehaviour {
         }
         else
         {
-            m_trsSelf.position = Vector3.MoveTowards(m_trsSelf.position, m_v3TargetPos, 0.08f); ;
+            m_trsSelf.position = Vector3.MoveTowards(m_trsSelf.position, m_v3TargetPos, 0.08f);
         }
 
         if (Vector3.Distance(m_trsSelf.position, m_v3TargetPos) < 0.2f)

@@ -106,7 +106,7 @@ public class UISlcLevelCtrl : MonoBehaviour {
     void Start() {
 
         // A missing key means sound on. Only a stored 1 means on; any other stored value mutes.
-        bool setVolume = PlayerPrefs.HasKey("AudioVolume") ? (PlayerPrefs.GetInt("AudioVolume") == 1 ? true : false) : true;
+        bool setVolume = PlayerPrefs.HasKey("AudioVolume") ? PlayerPrefs.GetInt("AudioVolume") == 1 : true;
         if (setVolume)
         {
             audioSource.volume = 1;
