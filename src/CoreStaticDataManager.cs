@@ -130,7 +130,7 @@ public class CoreStaticDataManager
 
         DataTable datatable = new DataTable(tableText);
 
-        T[] tResult = (T[])Activator.CreateInstance(typeof(T[]), datatable.Count);
+        T[] tResult = new T[datatable.Count];
 
         for (int i = 0; i < tResult.Length; ++i)
         {
